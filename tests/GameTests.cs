@@ -288,7 +288,7 @@ public class GameTests {
 		ClearTrees();
 		Under(1, 5);
 		Program.Move("drag 2 300");
-		string s = Program.Move("wait 3"); Assert.True(s.Contains("final='Your Score: 9'"), s + Printed);
+		Assert.Contains("final='Your Score: 9'", Program.Move("wait 3"));
 		Assert.DoesNotContain("sound ", Printed);
 		Assert.DoesNotMatch(@"music volume 0\.", Printed);
 	}
