@@ -85,9 +85,14 @@ public static class Program {
 		return Status();
 	}
 
+	// The active tile of the row z = ROW.
+	public static Transform Tile (int row) {
+		return Object.FindObjectsOfType<RoadTouchControl>().First(t => Math.Round(t.transform.position.z) == row).transform;
+	}
+
 	// Presses on the tile of the row and moves the pointer sideways over five frames.
 	private static void Drag (int row, float pixels) {
-		GameObject tile = Object.FindObjectsOfType<RoadTouchControl>().First(t => Math.Round(t.transform.position.z) == row).gameObject;
+		GameObject tile = Tile(row).gameObject;
 		Input.mousePosition = Camera.main.WorldToScreenPoint(tile.transform.position);
 		Input.mouseDown = true;
 		tile.SendMessage("OnMouseDown");

@@ -28,13 +28,9 @@ public class GameTests {
 		return Program.Move("wait 5.1");
 	}
 
-	private static Transform Tile (int row) {
-		return Object.FindObjectsOfType<RoadTouchControl>().First(t => Math.Round(t.transform.position.z) == row).transform;
-	}
-
 	// Drags the tile of the row under the player, with no item on it but the one asked for, laid on the path.
 	private static void Under (int row, int item = -1) {
-		Transform tile = Tile(row);
+		Transform tile = Program.Tile(row);
 		Program.Move($"drag {row} {(PlayerAt.x - tile.position.x) * 100:F1}");
 		for (int i = 4; i < 11; i++) {
 			tile.GetChild(i).gameObject.SetActive(i == item);
@@ -118,9 +114,9 @@ public class GameTests {
 	[Fact]
 	public void DraggedTileMovesSidewaysByThePointersTravel () {
 		Play();
-		Vector3 before = Tile(2).position;
+		Vector3 before = Program.Tile(2).position;
 		Program.Move("drag 2 50");
-		Vector3 after = Tile(2).position;
+		Vector3 after = Program.Tile(2).position;
 		Assert.Equal(before.x + 0.5f, after.x, 3);
 		Assert.Equal(before.z, after.z);
 		Assert.Equal(0, after.y);
@@ -135,7 +131,7 @@ public class GameTests {
 		Program.Move("drag 3 300");
 		Program.Move("wait 0.9");
 		Assert.Equal("2", Score);
-		GameObject first = Tile(1).gameObject;
+		GameObject first = Program.Tile(1).gameObject;
 		Assert.Contains(" 9:", Program.Move("wait 0.5"));
 		Assert.Equal("4", Score);
 		Assert.True(first.activeSelf);
@@ -152,7 +148,7 @@ public class GameTests {
 		ClearTrees();
 		Under(1, 5);
 		Program.Move("drag 2 300");
-		GameObject fruit = Tile(1).GetChild(5).gameObject;
+		GameObject fruit = Program.Tile(1).GetChild(5).gameObject;
 		Quaternion before = fruit.transform.rotation;
 		Program.Move("wait 0.4");
 		Assert.NotEqual(before, fruit.transform.rotation);
