@@ -111,24 +111,24 @@ public class RoadTouchControl : MonoBehaviour {
 		randomNumberSelect = UnityEngine.Random.Range (0, maxRangeLimit);
 		if ( randomNumberSelect >= 3 ) {
 			LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.SetActive ( true );
-			// The obstacle moves 0.05 to 0.2 units either way in X and up to 0.2 in Z, a tighter X
-			// range than at creation.
+			// The obstacle is set 0.05 to 0.2 units either way in X and up to 0.2 in Z from its place in
+			// the prefab, a tighter X range than at creation.
 			tempFloatNumber = UnityEngine.Random.Range (0.05f, 0.2f);
 			randomNumberSelect = UnityEngine.Random.Range (0, 2);
 			if ( randomNumberSelect == 1) {
 				tempFloatNumber = -tempFloatNumber;
 			}
-			ObstaclePositionX = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.transform.position.x + tempFloatNumber;	// 장애물 소환 범위 지정.
-			ObstaclePositionY = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.transform.position.y;
+			ObstaclePositionX = LandControll.MyInstance.land.transform.GetChild ( 4 ).localPosition.x + tempFloatNumber;	// 장애물 소환 범위 지정.
+			ObstaclePositionY = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.transform.localPosition.y;
 			tempFloatNumber = UnityEngine.Random.Range (0f, 0.2f);
 			randomNumberSelect = UnityEngine.Random.Range (0, 2);
 			if ( randomNumberSelect == 1) {
 				tempFloatNumber = -tempFloatNumber;
 			}
 
-			ObstaclePositionZ = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.transform.position.z + tempFloatNumber;
+			ObstaclePositionZ = LandControll.MyInstance.land.transform.GetChild ( 4 ).localPosition.z + tempFloatNumber;
 			ObstaclePosition = new Vector3 ( ObstaclePositionX, ObstaclePositionY, ObstaclePositionZ );
-			LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.transform.position = ObstaclePosition;	// 장애물 소환.
+			LandControll.MyInstance.LandStack.Peek().transform.GetChild ( 4 ).gameObject.transform.localPosition = ObstaclePosition;	// 장애물 소환.
 
 		}else if ( randomNumberSelect == 2 || randomNumberSelect == 3 ) {	// 과일 소환.
 			// The upper bound is exclusive, so this picks one of children 5 to 10.
@@ -139,16 +139,16 @@ public class RoadTouchControl : MonoBehaviour {
 			if ( randomNumberSelect == 1) {
 				tempFloatNumber = -tempFloatNumber;
 			}
-			ObstaclePositionX = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( fruitsNumberChoose ).gameObject.transform.position.x + tempFloatNumber;	// 과일 소환 범위 지정.
-			ObstaclePositionY = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( fruitsNumberChoose ).gameObject.transform.position.y;
+			ObstaclePositionX = LandControll.MyInstance.land.transform.GetChild ( fruitsNumberChoose ).localPosition.x + tempFloatNumber;	// 과일 소환 범위 지정.
+			ObstaclePositionY = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( fruitsNumberChoose ).gameObject.transform.localPosition.y;
 			tempFloatNumber = UnityEngine.Random.Range (0f, 0.2f);
 			randomNumberSelect = UnityEngine.Random.Range (0, 2);
 			if ( randomNumberSelect == 1) {
 				tempFloatNumber = -tempFloatNumber;
 			}
-			ObstaclePositionZ = LandControll.MyInstance.LandStack.Peek().transform.GetChild ( fruitsNumberChoose ).gameObject.transform.position.z + tempFloatNumber;
+			ObstaclePositionZ = LandControll.MyInstance.land.transform.GetChild ( fruitsNumberChoose ).localPosition.z + tempFloatNumber;
 			ObstaclePosition = new Vector3 ( ObstaclePositionX, ObstaclePositionY, ObstaclePositionZ );
-			LandControll.MyInstance.LandStack.Peek().transform.GetChild ( fruitsNumberChoose ).gameObject.transform.position = ObstaclePosition;	// 과일 소환.
+			LandControll.MyInstance.LandStack.Peek().transform.GetChild ( fruitsNumberChoose ).gameObject.transform.localPosition = ObstaclePosition;	// 과일 소환.
 		}
 
 		// The tile stays hidden in the pool until FuncGenerateLand pops and activates it.

@@ -120,7 +120,7 @@ namespace UnityEngine {
 	public class Transform : Component {
 		internal Transform parent;
 		internal readonly List<Transform> children = new List<Transform>();
-		private Vector3 localPosition;
+		public Vector3 localPosition { get; set; }
 		public Quaternion rotation { get; set; } = Quaternion.identity;
 
 		// World position: children move with their parent.

@@ -140,6 +140,16 @@ public class GameTests {
 		Assert.False(first.activeSelf);
 		Assert.Contains(first, LandControll.MyInstance.LandStack);
 		Assert.Single(Enumerable.Range(0, 4), i => first.transform.GetChild(i).gameObject.activeSelf);
+
+		// Recycled many times, the tile keeps its obstacle and fruits on it.
+		for (int i = 0; i < 300; i++) {
+			first.SendMessage("FuncObjectReset");
+			LandControll.MyInstance.LandStack.Pop();
+		}
+		foreach (Transform item in Enumerable.Range(4, 7).Select(first.transform.GetChild)) {
+			Assert.InRange(Math.Abs(item.position.x - first.transform.position.x), 0, 0.3f);
+			Assert.InRange(Math.Abs(item.position.z - first.transform.position.z), 0, 0.2f);
+		}
 	}
 
 	[Fact]
