@@ -209,11 +209,9 @@ public static class Program {
 		LandControll lands = new GameObject("LandControll").AddComponent<LandControll>();
 		lands.initialLandGenerate = 8;
 		lands.land = Engine.Prefab(Land());
-		// Kept inactive, so that a tree's 18-second return starts when the pool hands it out.
 		lands.dal = Engine.Prefab(new GameObject("Dal") { tag = "Dal" });
 		lands.dal.AddComponent<Collider>();
 		lands.dal.AddComponent<DalReSet>();
-		lands.dal.SetActive(false);
 
 		GameObject sound = new GameObject("SoundManager");
 		sound.AddComponent<AudioSource>();

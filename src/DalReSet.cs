@@ -10,6 +10,11 @@ public class DalReSet : MonoBehaviour {
 		// later.
 		Invoke ("FuncObjectReset", 18f);
 	}
+
+	private void OnDisable () {
+		// A return scheduled while the object was active, at its creation too, ends when it is hidden.
+		CancelInvoke ("FuncObjectReset");
+	}
 	
 
 

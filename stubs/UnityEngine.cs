@@ -62,9 +62,12 @@ namespace UnityEngine {
 
 		public void SetActive (bool value) {
 			if (activeSelf != value) {
+				bool wasActive = activeInHierarchy;
 				activeSelf = value;
 				if (value) {
 					Engine.Wake(this);
+				} else if (wasActive) {
+					Engine.Sleep(this);
 				}
 			}
 		}
@@ -323,6 +326,16 @@ namespace UnityEngine {
 				Wake(child.gameObject);
 			}
 			return obj;
+		}
+
+		// OnDisable on an awoken object that stops being active, and on its active children.
+		internal static void Sleep (GameObject obj) {
+			foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList()) {
+				Call(behaviour, "OnDisable");
+			}
+			foreach (Transform child in obj.transform.children.Where(c => c.gameObject.activeSelf).ToList()) {
+				Sleep(child.gameObject);
+			}
 		}
 
 		internal static void Call (MonoBehaviour behaviour, string methodName, object value = null) {
