@@ -7,9 +7,9 @@ using UnityEngine;
 public class RoadTouchControl : MonoBehaviour {
 
 	private Vector3 currentPosition;		// 현재 포지션.
-    private Vector3 wordDistance;
-	private Vector3 distancePosition;
-	private float xPosition;
+    private Vector3 worldPosition;
+	private Vector3 tileScreenPosition;
+	private float pointerOffsetX;
 
 	private int randomNumberSelect;			// 오브젝트 생 비율 조절 .
 	private int fruitsNumberChoose;			// 과일 소환 비율 조절.
@@ -32,20 +32,20 @@ public class RoadTouchControl : MonoBehaviour {
 	/// instead of snapping the tile's centre to the pointer.
 	/// </summary>
 	private void OnMouseDown () {
-		distancePosition = Camera.main.WorldToScreenPoint ( transform.position );
-		xPosition = Input.mousePosition.x - distancePosition.x;
+		tileScreenPosition = Camera.main.WorldToScreenPoint ( transform.position );
+		pointerOffsetX = Input.mousePosition.x - tileScreenPosition.x;
 	}
 
 
 	private void OnMouseDrag () {
 		// Reuses the tile's screen depth from the press, so the converted point lies at the tile's
 		// distance from the camera.
-		currentPosition = new Vector3 ( Input.mousePosition.x - xPosition , distancePosition.y , distancePosition.z );
-		wordDistance = Camera.main.ScreenToWorldPoint ( currentPosition );
+		currentPosition = new Vector3 ( Input.mousePosition.x - pointerOffsetX , tileScreenPosition.y , tileScreenPosition.z );
+		worldPosition = Camera.main.ScreenToWorldPoint ( currentPosition );
         // Only X follows the pointer; Z keeps the tile in its row and Y stays at ground level.
-        wordDistance.z = transform.position.z;
-        wordDistance.y = 0;
-		transform.position = wordDistance;		// 땅이 마우스 움직임에 맞추에 드래그 되게 함.
+        worldPosition.z = transform.position.z;
+        worldPosition.y = 0;
+		transform.position = worldPosition;		// 땅이 마우스 움직임에 맞추에 드래그 되게 함.
 	}
 
 
