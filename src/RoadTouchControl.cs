@@ -20,8 +20,6 @@ public class RoadTouchControl : MonoBehaviour {
 	private float ObstaclePositionZ;		// 장애물 Z축 값 저장.
 	private float tempFloatNumber;			// 임시 Float 변수 선언.
 
-	private float objectYPosition;			// 장애물 | 과일 Y축 값 초기화 .
-
 	private int score;						// 점수 표시 변수.
 	private int maxRangeLimit;				// 배치 할 수 있는 장애물 값 
 
