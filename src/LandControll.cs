@@ -37,8 +37,8 @@ public class LandControll : MonoBehaviour {
 	private float ObstaclePositionY;	// 장애물 Y축 값 저장.
 	private float ObstaclePositionZ;	// 장애물 Z축 값 저장.
 	private float tempFloatNumber;		// 임시 Float 변수 선언.
-	private float dalXposiiton;		// 달 나타날 위치 설정에 사용됨.
-	private float dalZposiiton;		// 달 나타날 위치 설정에 사용됨.
+	private float dalXPosition;		// 달 나타날 위치 설정에 사용됨.
+	private float dalZPosition;		// 달 나타날 위치 설정에 사용됨.
 	private float randomValue;		// 장애물 일정 범위 안쪽에 소환을 위해 사용됨.
 
 	
@@ -100,19 +100,19 @@ public class LandControll : MonoBehaviour {
 		dalGameObj = dalStack.Pop ();
 		dalGameObj.SetActive(true);
  		randomValue = UnityEngine.Random.Range (0.5f, 1.0f);
- 		dalXposiiton = (xPosition + randomValue);
+ 		dalXPosition = (xPosition + randomValue);
  		randomValue = UnityEngine.Random.Range (0f, 0.3f);
- 		dalZposiiton = (zPosition + randomValue);
-		dalGameObj.transform.position = new Vector3 ( dalXposiiton, 0.02f, dalZposiiton );
+ 		dalZPosition = (zPosition + randomValue);
+		dalGameObj.transform.position = new Vector3 ( dalXPosition, 0.02f, dalZPosition );
 
 		dalGameObj = dalStack.Pop ();
 		dalGameObj.SetActive(true);
 		// This uses the integer overload, so the left offset is exactly 1 or 2 units.
 		randomValue = UnityEngine.Random.Range (1, 3);
-		dalXposiiton = (xPosition - randomValue);
+		dalXPosition = (xPosition - randomValue);
 		randomValue = UnityEngine.Random.Range (0f, 0.3f);
- 		dalZposiiton = (zPosition - randomValue);
-		dalGameObj.transform.position = new Vector3 ( dalXposiiton, 0.02f, dalZposiiton );
+ 		dalZPosition = (zPosition - randomValue);
+		dalGameObj.transform.position = new Vector3 ( dalXPosition, 0.02f, dalZPosition );
 	}
 
 
