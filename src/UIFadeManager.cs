@@ -10,8 +10,8 @@ public class UIFadeManager : MonoBehaviour
     public Image fadeImage;
 
     private float duration = 2.0f;
-    private float calculateTIme;
-    private Color imageInitionColor;
+    private float calculateTime;
+    private Color imageInitialColor;
 
     private bool isFadein;
 
@@ -21,9 +21,9 @@ public class UIFadeManager : MonoBehaviour
     {
         // declear variables
         duration = 2.0f;
-        calculateTIme = 0.0f;
+        calculateTime = 0.0f;
         isFadein = false;
-        imageInitionColor = fadeImage.color;
+        imageInitialColor = fadeImage.color;
 
         // initialize the game data
         PlayerPrefs.SetInt("adTimeCount", 0);
@@ -42,18 +42,18 @@ public class UIFadeManager : MonoBehaviour
     private void Update()
     {
         // cal the count value
-        calculateTIme += Time.deltaTime * (1.0f / duration);
+        calculateTime += Time.deltaTime * (1.0f / duration);
 
-        // calculateTIme climbs by 1/duration per second, so with duration 2 it reaches 1 after 2
+        // calculateTime climbs by 1/duration per second, so with duration 2 it reaches 1 after 2
         // seconds; Lerp clamps values above 1.
         if (!isFadein)
         {
             // lerping fade color
-            fadeImage.color = Color.Lerp(imageInitionColor, Color.clear, calculateTIme);
+            fadeImage.color = Color.Lerp(imageInitialColor, Color.clear, calculateTime);
         }
         else
         {
-            fadeImage.color = Color.Lerp(Color.clear, imageInitionColor, calculateTIme);
+            fadeImage.color = Color.Lerp(Color.clear, imageInitialColor, calculateTime);
         }
 
     }
@@ -63,7 +63,7 @@ public class UIFadeManager : MonoBehaviour
     {
         isFadein = true;
         // Resetting to zero restarts the lerp so the fade-in begins from fully clear.
-        calculateTIme = 0.0f;
+        calculateTime = 0.0f;
     }
 
     // change scene
