@@ -138,11 +138,11 @@ public class UIScoreControl : MonoBehaviour
         GameOverAnimationControl.MyInstance.FuncGameOverMenuExit();
 
         // The one-second delay gives the game over menu time to exit before the scene reloads.
-        Invoke("FunStartAgain", 1.0f);
+        Invoke("FuncStartAgain", 1.0f);
     }
 
     // reload the active scene by its build index
-    private void FunStartAgain()
+    private void FuncStartAgain()
     {
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
