@@ -17,7 +17,7 @@ public class PlayerMovement : MonoBehaviour {
 
 	private float yPosition;	// 현재 Y포지션 체크 에 사용.
 
-	private bool isPressFirstTab;	// 첫터치 입력 했는가? .
+	private bool isPressFirstTap;	// 첫터치 입력 했는가? .
 	private bool isGameOver;	// 추락할 경우 게임 오버 체크  . 
 
 
@@ -33,11 +33,11 @@ public class PlayerMovement : MonoBehaviour {
 		direction = new Vector3 ( 0, 0, 1 );
 
 		// The fall check runs every 0.8 seconds after a 1-second delay, not every frame.
-		InvokeRepeating("MyUpdate", 1f, 0.8f);
+		InvokeRepeating("FuncCheckFall", 1f, 0.8f);
 
 
 		playerAnimator.SetBool ("isRun", false);
-		isPressFirstTab = false;
+		isPressFirstTap = false;
 		isGameOver = false;
 
 		// The game stays frozen until the first tap in Update sets the time scale back to 1.
@@ -46,7 +46,7 @@ public class PlayerMovement : MonoBehaviour {
 	
 
 	private void Update () {
-		if ( isPressFirstTab ) {	// 첫 터치 입력 했을시.
+		if ( isPressFirstTap ) {	// 첫 터치 입력 했을시.
 			// Game over sets speed to 0, which stops this forward move.
 			transform.Translate ( direction * speed * Time.deltaTime ); 
 		}else {
@@ -58,7 +58,7 @@ public class PlayerMovement : MonoBehaviour {
 	}
 
 
-	private void MyUpdate () {	// Invoke Update 떨어짐 체크.
+	private void FuncCheckFall () {	// Invoke Update 떨어짐 체크.
 
 		yPosition = gameObject.transform.position.y;
 		// The fall sound plays only on the first detection; later checks still call FuncGameOver,
@@ -114,7 +114,7 @@ public class PlayerMovement : MonoBehaviour {
 
 
 	public void FuncGameStart () {	// 첫터치 시작시.
-		isPressFirstTab = true;
+		isPressFirstTap = true;
 		playerAnimator.SetBool ( "isRun" , true );
 		UIScoreControl.MyInstance.FuncHiddenStartMessage ();	// 안내 메시지 숨김 실행.
 		SoundManager.MyInstance.FuncSoundVolumeIncrease ();	// 오디오 소스 활성화
