@@ -24,13 +24,13 @@ public class LightControl : MonoBehaviour {
 		 randomNumber = UnityEngine.Random.Range (0, 2);
 		 // 0 uses the first colour set for all three lights, 1 uses the second set.
 		 if (randomNumber == 0) {
-			 light01.gameObject.GetComponent<Light>().color = color11;
-			 light02.gameObject.GetComponent<Light>().color = color21;
-			 light03.gameObject.GetComponent<Light>().color = color31;
+			 light01.GetComponent<Light>().color = color11;
+			 light02.GetComponent<Light>().color = color21;
+			 light03.GetComponent<Light>().color = color31;
 		 }else {
-			 light01.gameObject.GetComponent<Light>().color = color12;
-			 light02.gameObject.GetComponent<Light>().color = color22;
-			 light03.gameObject.GetComponent<Light>().color = color32;
+			 light01.GetComponent<Light>().color = color12;
+			 light02.GetComponent<Light>().color = color22;
+			 light03.GetComponent<Light>().color = color32;
 		 }
 
 	}

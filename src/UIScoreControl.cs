@@ -71,11 +71,11 @@ public class UIScoreControl : MonoBehaviour
         // active the stop sound image button.
         if (PlayerPrefs.GetInt("SoundAction") == 1)
         {
-            soundControlButton.gameObject.GetComponent<Image>().sprite = soundAllowImage;
+            soundControlButton.GetComponent<Image>().sprite = soundAllowImage;
         }
         else
         {
-            soundControlButton.gameObject.GetComponent<Image>().sprite = soundNotAllowImage;
+            soundControlButton.GetComponent<Image>().sprite = soundNotAllowImage;
 
         }
 
