@@ -57,7 +57,6 @@ namespace UnityEngine {
 			Engine.live.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive (bool value) {
